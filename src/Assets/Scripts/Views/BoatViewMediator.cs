@@ -1,0 +1,12 @@
+using strange.extensions.mediation.impl;
+
+namespace Assets.Rafting3d.Scripts.Views
+{
+    public sealed class BoatViewMediator : Mediator
+    {
+
+        [Inject]
+        public BoatView BoatView { get; set; }
+
+    }
+}

@@ -1,0 +1,8 @@
+using strange.extensions.mediation.impl;
+
+namespace Assets.Rafting3d.Scripts.Views
+{
+    public sealed class FrogViewMediator : Mediator 
+    {
+	}
+}

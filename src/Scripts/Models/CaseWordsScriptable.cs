@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+namespace Assets.Rafting3d.Scripts.Models
+{
+  [Serializable]
+  public sealed class CaseWordsScriptable : ScriptableObject
+  {
+    public WordCase[] WordsCase;
+  }
+}

@@ -1,0 +1,8 @@
+using strange.extensions.mediation.impl;
+
+namespace Assets.Rafting3d.Scripts.Views.LevelCreators
+{
+    public sealed class CoastManagerViewMediator : Mediator
+    {
+    }
+}

@@ -1,0 +1,5 @@
+using strange.extensions.mediation.impl;
+
+namespace Assets.Rafting3d.Scripts.Views {
+    public class RiverClusterView : View {}
+}

@@ -1,0 +1,29 @@
+// Stand-in for the Heyzap ads SDK (its old global API), not Heyzap: no ads are shown here, it prints what it is asked.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class HeyzapAds
+{
+    public const int FLAG_NO_OPTIONS = 0;
+
+    public static void start(string publisherId, int options)
+    {
+        Engine.Print("[Heyzap] started with " + publisherId);
+    }
+}
+
+public static class HZIncentivizedAd
+{
+    internal static readonly HashSet<string> fetched = new HashSet<string>();
+
+    public static bool isAvailable(string tag)
+    {
+        return fetched.Contains(tag);
+    }
+
+    public static void fetch(string tag)
+    {
+        Engine.Print("[Heyzap] rewarded video fetched: " + tag);
+        fetched.Add(tag);
+    }
+}

@@ -1,6 +1,4 @@
 using Assets.Rafting3d.Scripts.Models;
-using strange.extensions.context.api;
-using strange.extensions.mediation.api;
 
 namespace Assets.Rafting3d.Scripts.Commands
 {

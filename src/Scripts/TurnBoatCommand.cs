@@ -16,7 +16,7 @@ namespace Assets.Rafting3d.Scripts.Commands
       {
         if (GameStateModel.BoatRotationPhase.Value == 0)
         {
-          GameStateModel.BoatRotationPhase.Value = 1.0f;
+          GameStateModel.BoatRotationPhase.Value = 1;
         }
         GameStateModel.BoatRotationPhase.Value = -GameStateModel.BoatRotationPhase.Value;
       }

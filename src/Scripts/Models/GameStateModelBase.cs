@@ -1,7 +1,6 @@
 using System;
 using BrivaZo.Model;
 using UnityEngine;
-using BrivaZo.Common.Services;
 using Assets.Rafting3d.Scripts.Services;
 using Assets.Rafting3d.Scripts.Models.GameDesignData;
 using Assets.Shapes.Scripts.Instruments;

@@ -1,6 +1,5 @@
 using System;
 using Assets.Rafting3d.Scripts.Views;
-using Assets.Shapes.Scripts.Models;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -2,7 +2,6 @@ using Assets.Rafting3d.Scripts.Commands;
 using Assets.Rafting3d.Scripts.Models;
 using Assets.Rafting3d.Scripts.Models.GameDesignData;
 using Assets.Rafting3d.Scripts.Signals.ViewSignals;
-using DesignDataModels;
 using strange.extensions.mediation.impl;
 using System.Collections;
 using System.Linq;

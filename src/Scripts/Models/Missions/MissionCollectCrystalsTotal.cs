@@ -1,5 +1,4 @@
 using Assets.Rafting3d.Scripts.Signals.ViewSignals;
-using Assets.Shapes.Scripts.Models;
 using strange.extensions.injector.api;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using Assets.Rafting3d.Scripts.Models.GameLevelModel;
 using Assets.Rafting3d.Scripts.Signals.ViewSignals;
-using Assets.Shapes.Scripts.Models;
 using strange.extensions.injector.api;
 using UnityEngine;
 

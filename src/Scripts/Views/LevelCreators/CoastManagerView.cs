@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Rafting3d.Scripts.Models;
 using Assets.Rafting3d.Scripts.Models.GameLevelModel;
-using Assets.Rafting3d.Scripts.Utils;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 

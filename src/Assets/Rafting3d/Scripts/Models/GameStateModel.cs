@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Assets.Shapes.Scripts.Instruments;
-using Assets.Shapes.Scripts.Models;
-using Assets.Shapes.Scripts.Signals;
 using BrivaZo.Model;
 using UnityEngine;
 

@@ -3,6 +3,7 @@ using Assets.Rafting3d.Scripts.Models.GameDesignData;
 using Assets.Rafting3d.Scripts.Views.Common;
 using strange.extensions.mediation.impl;
 using UnityEngine;
+using GameLevelModel = Assets.Rafting3d.Scripts.Models.GameLevelModel;
 
 namespace Assets.Rafting3d.Scripts.Views
 {

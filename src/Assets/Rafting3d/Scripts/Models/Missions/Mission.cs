@@ -1,5 +1,4 @@
 using System;
-using Assets.Shapes.Scripts.Models;
 using GameHelpers.Localize;
 using strange.extensions.injector.api;
 using UnityEngine;

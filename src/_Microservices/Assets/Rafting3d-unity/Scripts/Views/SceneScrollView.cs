@@ -1,9 +1,7 @@
-using Assets.Rafting3d.Scripts.Extensions;
 using Assets.Rafting3d.Scripts.Models;
 using Assets.Rafting3d.Scripts.Models.GameDesignData;
 using Assets.Rafting3d.Scripts.Models.GameLevelModel;
 using Assets.Rafting3d.Scripts.Signals.ViewSignals;
-using GameModels;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 

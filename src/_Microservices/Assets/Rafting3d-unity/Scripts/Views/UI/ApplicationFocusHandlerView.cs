@@ -2,8 +2,6 @@ using strange.extensions.mediation.impl;
 using Assets.Rafting3d.Scripts.Models;
 using Assets.Rafting3d.Scripts.Models.Missions;
 using Assets.Rafting3d.Scripts.Signals.ViewSignals;
-using Assets.Rafting3d.Scripts.Views.UI.GarageView;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Rafting3d.Scripts.Views.UI;

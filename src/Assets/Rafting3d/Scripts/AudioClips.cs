@@ -1,0 +1,16 @@
+public enum AudioClips
+{
+    ButtonTap,
+    Oar1,
+    Oar2,
+    TakeGem,
+    PersonSteps,
+    BoatCrush,
+    EndGame,
+    FrogJump,
+    NewBestScore,
+    BuyHero,
+    WindowBubbles,
+    GameOverCircleShownSound,
+    GameOverBlowEffectSound
+}

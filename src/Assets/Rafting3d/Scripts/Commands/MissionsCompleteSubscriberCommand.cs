@@ -1,0 +1,8 @@
+using strange.extensions.command.impl;
+
+namespace Assets.Rafting3d.Scripts.Commands
+{
+    public class MissionsCompleteSubscriberCommand : Command
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using BrivaZo.Model;
+
+namespace Assets.Rafting3d.Scripts.Models
+{
+    public interface IHeroSelectionModel
+    {
+        DynamicValue<int> CurrentSelectedHeroID { get; }
+    }
+}

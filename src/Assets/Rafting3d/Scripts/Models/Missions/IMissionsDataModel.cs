@@ -1,0 +1,29 @@
+using BrivaZo.Model;
+
+namespace Assets.Rafting3d.Scripts.Models.Missions
+{
+    /// <summary>One value per Mission subclass: the class is "Mission" + the value's name.</summary>
+    public enum MissionType
+    {
+        CollectCrystalsInGame,
+        CollectCrystalsTotal,
+        CollectCrystalsWithoutLoseAnyone,
+        CollectScoreTotal,
+        CollectedScoreInInGame,
+        PlayTotalOfGames,
+        ScoreWithoutAnyCrystalsCollect
+    }
+
+    public interface IMissionsDataModel
+    {
+        Mission CurrentMission { get; }
+
+        int MissionsCount { get; }
+
+        int MissionsCountComplete { get; }
+
+        DynamicValue<Mission> LastMissionComplete { get; }
+
+        bool ToShowLastComplete { get; }
+    }
+}

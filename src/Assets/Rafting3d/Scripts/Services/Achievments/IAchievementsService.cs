@@ -1,0 +1,7 @@
+namespace Assets.Rafting3d.Scripts.Services.Achievments
+{
+    public interface IAchievementsService
+    {
+        void Init();
+    }
+}

@@ -68,7 +68,12 @@ namespace strange.extensions.injector.impl
 
         public InjectionBinding Bind<T>()
         {
-            return bindings[typeof(T)] = new InjectionBinding { type = typeof(T) };
+            return Bind(typeof(T));
+        }
+
+        public InjectionBinding Bind(Type type)
+        {
+            return bindings[type] = new InjectionBinding { type = type };
         }
 
         public T GetInstance<T>()

@@ -114,7 +114,7 @@ namespace UnityEngine
             if (e.TryGetProperty("components", out value))
                 foreach (var c in value.EnumerateArray())
                 {
-                    var component = (Component)Activator.CreateInstance(Serializer.ComponentType(c.GetProperty("type").GetString()), true);
+                    var component = (Component)Activator.CreateInstance(Serializer.ComponentType(c.GetProperty("class").GetString()), true);
                     go.Attach(component);
                     fields.Add(Tuple.Create(component, c));
                 }

@@ -25,7 +25,6 @@ namespace Assets.Rafting3d.Scripts.Views
                     break;
                 case UIStateType.Tutorial:
                     context.uiNodes.GameUI.Hide();
-                    Time.timeScale = 0;
                     context.uiState = new TutorialUIState(context);
                     break;
             }

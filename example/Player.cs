@@ -38,25 +38,27 @@ namespace Rafting3d.Example
         public bool Do(string line)
         {
             var words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            var argument = words.Length > 1 ? words[1] : "0";
+            float seconds;
+            bool focus;
+            int index;
             if (words.Length == 0)
                 return true;
-            switch (words[0])
+            if (words[0] == "quit")
+                return false;
+            if (words[0] == "wait" && float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
             {
-                case "quit":
-                    return false;
-                case "wait":
-                    Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
-                    return true;
-                case "focus":
-                    Engine.Focus(bool.Parse(words[1]));
-                    break;
-                case "tap":
-                    Press(Active<InGameTutorialView>() != null ? "OnZoneTapped" : "OnTurnClicked");
-                    break;
-                default:
-                    Press(words[0], words.Length > 1 ? int.Parse(words[1]) : 0);
-                    break;
+                Engine.Run(seconds);
+                return true;
             }
+            if (words[0] == "focus" && bool.TryParse(argument, out focus))
+                Engine.Focus(focus);
+            else if (words[0] == "tap")
+                Press(Active<InGameTutorialView>() != null ? "OnZoneTapped" : "OnTurnClicked");
+            else if (int.TryParse(argument, out index) && words[0] != "wait" && words[0] != "focus")
+                Press(words[0], index);
+            else
+                Console.WriteLine("say a handler's name [n], tap, wait S, focus true|false or quit");
             Engine.Step();
             return true;
         }
@@ -105,9 +107,9 @@ namespace Rafting3d.Example
             var board = Active<ScoreBoardView>().transform.Cast<Transform>().Select(b => " score board at " + b.position.z).FirstOrDefault();
             text.AppendFormat("\nscene: {0}  {1} fish{2}{3}", background == null ? "-" : background.name, fish, board,
                 Active<StartBridgeView>() != null ? "  start bridge" : "");
-            text.Append("\nriver ahead:");
-            var rows = Active<RiffManagerView>().transform.Cast<Transform>().First(t => t.name == "Rows");
-            foreach (var row in rows.Cast<Transform>().Where(r => r.position.z >= boat.position.z - 1).OrderBy(r => r.position.z).Take(6))
+            var rows = Active<RiffManagerView>().transform.Cast<Transform>().First(t => t.name == "Rows").Cast<Transform>().ToList();
+            text.AppendFormat("\nriver: {0} rows{1}, ahead:", rows.Count, rows.Count == 0 ? "" : " from " + rows.Min(r => r.position.z) + " to " + rows.Max(r => r.position.z));
+            foreach (var row in rows.Where(r => r.position.z >= boat.position.z - 1).OrderBy(r => r.position.z).Take(6))
                 text.AppendFormat("\n  {0,4:0}: {1}", row.position.z, string.Join("  ",
                     row.Cast<Transform>().Select(o => (o.localPosition.x + 3).ToString("0") + ":" + o.name.Replace("(Clone)", ""))));
             return text.ToString();

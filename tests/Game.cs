@@ -1,15 +1,37 @@
 using System;
 using System.IO;
 using Rafting3d.Example;
+using UnityEngine;
 
 namespace Rafting3d.Tests
 {
     /// <summary>Starts the game as the example does, with saved progress in a file of the test's own.</summary>
     public static class Game
     {
+        public static string NewPrefsFile(string json = "{}")
+        {
+            var file = Path.Combine(Path.GetTempPath(), "rafting3d-" + Guid.NewGuid() + ".json");
+            File.WriteAllText(file, json);
+            return file;
+        }
+
         public static Player Start(int seed = 1, string prefsFile = null)
         {
-            return new Player(seed, prefsFile ?? Path.Combine(Path.GetTempPath(), "rafting3d-" + Guid.NewGuid() + ".json"));
+            return new Player(seed, prefsFile ?? NewPrefsFile());
+        }
+
+        /// <summary>A player who has seen the tutorial.</summary>
+        public static Player StartSeasoned(int seed = 1)
+        {
+            return Start(seed, NewPrefsFile("{\"GameStateModel.TutorialHasEverShown\":1}"));
+        }
+
+        /// <summary>Lets the game run until the condition holds, for at most the given seconds; true if it came.</summary>
+        public static bool RunUntil(Func<bool> condition, float seconds = 60)
+        {
+            for (var frames = seconds / Engine.FixedStep; frames > 0 && !condition(); frames--)
+                Engine.Step();
+            return condition();
         }
     }
 }

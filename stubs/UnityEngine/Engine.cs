@@ -41,7 +41,7 @@ namespace UnityEngine
             routines.Clear();
             invocations.Clear();
             touching.Clear();
-            Time.time = 0;
+            Time.elapsed = 0;
             Time.timeScale = 1;
             PlayerPrefs.Use(prefsFile);
             Resources.cache.Clear();
@@ -57,7 +57,7 @@ namespace UnityEngine
 
         public static void Step()
         {
-            Time.time += Time.deltaTime;
+            Time.elapsed += Time.deltaTime;
             for (var i = 0; i < behaviours.Count; i++)
             {
                 var b = behaviours[i];

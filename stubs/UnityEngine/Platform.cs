@@ -15,8 +15,10 @@ namespace UnityEngine
 
         public static float deltaTime { get { return Engine.FixedStep * timeScale; } }
 
+        internal static double elapsed;
+
         /// <summary>Scaled seconds since the world started.</summary>
-        public static float time { get; internal set; }
+        public static float time { get { return (float)elapsed; } }
     }
 
     public static class PlayerPrefs

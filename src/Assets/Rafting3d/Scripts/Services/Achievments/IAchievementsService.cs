@@ -3,5 +3,7 @@ namespace Assets.Rafting3d.Scripts.Services.Achievments
     public interface IAchievementsService
     {
         void Init();
+
+        void ReportScore(int score);
     }
 }

@@ -50,6 +50,8 @@ namespace Assets.Rafting3d.Scripts.Root
             commandBinder.Bind<PauseSignal>().To<PauseCommand>();
             commandBinder.Bind<PlayAudioSignal>().To<PlayAudioCommand>();
             commandBinder.Bind<ViewTryChangeCrystalsCountSignal>().To<ViewTryChangeCrystalsCountCommand>();
+            commandBinder.Bind<NeedRefreshForGarageItems>().To<RefreshGarageItemsCommand>();
+            commandBinder.Bind<CompleteMissionShownSignal>().To<CompleteMissionShownCommand>();
             commandBinder.Bind<TurnBoatSignal>().To<TurnBoatCommand>();
             commandBinder.Bind<SoundTurnSignal>().To<SoundTurnCommand>();
             commandBinder.Bind<OpenShareSignal>().To<ShareScoreCommand>();

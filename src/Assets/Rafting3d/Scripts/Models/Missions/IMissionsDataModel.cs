@@ -24,6 +24,9 @@ namespace Assets.Rafting3d.Scripts.Models.Missions
 
         DynamicValue<Mission> LastMissionComplete { get; }
 
-        bool ToShowLastComplete { get; }
+        bool ToShowLastComplete { get; set; }
+
+        /// <summary>The current mission is complete: it becomes the last complete one, to be shown, and the next one starts.</summary>
+        void CompleteCurrentMission();
     }
 }

@@ -35,6 +35,15 @@ namespace Assets.Rafting3d.Scripts.Models.Missions
             CreateCurrentMission();
         }
 
+        public void CompleteCurrentMission()
+        {
+            LastMissionComplete.Value = CurrentMission;
+            ToShowLastComplete = true;
+            MissionsCountComplete++;
+            PlayerPrefs.SetInt(MissionsCompleteKey, MissionsCountComplete);
+            CreateCurrentMission();
+        }
+
         /// <summary>The current mission as the Mission subclass its type names; once all are complete, the last one, not started.</summary>
         private void CreateCurrentMission()
         {

@@ -1,4 +1,6 @@
-// Stand-in for the Heyzap ads SDK (its old global API), not Heyzap: no ads are shown here, it prints what it is asked.
+// Stand-in for the Heyzap ads SDK (its old global API), not Heyzap: no ads are shown here, it prints what it is asked;
+// a rewarded video that is shown reports, on the next frame, that it was watched to the end.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -25,5 +27,28 @@ public static class HZIncentivizedAd
     {
         Engine.Print("[Heyzap] rewarded video fetched: " + tag);
         fetched.Add(tag);
+    }
+
+    public static void SetDisplayListener(Action<string, string> listener)
+    {
+        displayListener = listener;
+    }
+
+    public static void show(string tag)
+    {
+        Engine.Print("[Heyzap] rewarded video shown: " + tag);
+        fetched.Remove(tag);
+        var listener = displayListener;
+        Engine.AtNextFrame(() => listener("incentivized_result_complete", tag));
+    }
+
+    private static Action<string, string> displayListener = (state, tag) => { };
+}
+
+public static class HZInterstitialAd
+{
+    public static void show()
+    {
+        Engine.Print("[Heyzap] interstitial shown");
     }
 }

@@ -21,6 +21,7 @@ namespace UnityEngine
         private static readonly List<BoxCollider> colliders = new List<BoxCollider>();
         private static readonly List<Coroutine> routines = new List<Coroutine>();
         private static readonly List<Tuple<MonoBehaviour, string, float>> invocations = new List<Tuple<MonoBehaviour, string, float>>();
+        private static readonly List<Action> nextFrame = new List<Action>();
         private static readonly Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
         private static HashSet<Tuple<BoxCollider, BoxCollider>> touching = new HashSet<Tuple<BoxCollider, BoxCollider>>();
         private static int frame, colliderIds;
@@ -41,12 +42,14 @@ namespace UnityEngine
             routines.Clear();
             invocations.Clear();
             touching.Clear();
+            nextFrame.Clear();
             Time.elapsed = 0;
             Time.timeScale = 1;
             PlayerPrefs.Use(prefsFile);
             Resources.cache.Clear();
             HZIncentivizedAd.fetched.Clear();
             Social.localUser.authenticated = false;
+            Store.InAppStore.Reset();
         }
 
         public static void Run(float seconds)
@@ -55,9 +58,18 @@ namespace UnityEngine
                 Step();
         }
 
+        /// <summary>For the SDK stand-ins: something that happens on the device, outside the game's objects, on the next frame.</summary>
+        internal static void AtNextFrame(Action action)
+        {
+            nextFrame.Add(action);
+        }
+
         public static void Step()
         {
             Time.elapsed += Time.deltaTime;
+            var happening = nextFrame.ToList();
+            nextFrame.Clear();
+            happening.ForEach(a => a());
             for (var i = 0; i < behaviours.Count; i++)
             {
                 var b = behaviours[i];

@@ -52,6 +52,14 @@ namespace Assets.Rafting3d.Scripts.Root
             commandBinder.Bind<ViewTryChangeCrystalsCountSignal>().To<ViewTryChangeCrystalsCountCommand>();
             commandBinder.Bind<NeedRefreshForGarageItems>().To<RefreshGarageItemsCommand>();
             commandBinder.Bind<CompleteMissionShownSignal>().To<CompleteMissionShownCommand>();
+            commandBinder.Bind<InnAppPurchaseInvokeSignal>().To<InAppPurchaseCommand>();
+            commandBinder.Bind<RemoveAdsSignal>().To<RemoveAdsCommand>();
+            commandBinder.Bind<OpenRateUsSignal>().To<OpenRateUsCommand>();
+            commandBinder.Bind<OpenViralLinkSignal>().To<OpenViralLinkCommand>();
+            commandBinder.Bind<OpenAchievementsSignal>().To<OpenAchievementsCommand>();
+            commandBinder.Bind<OpenRankSignal>().To<OpenRankCommand>();
+            commandBinder.Bind<InterstitialTimeEventSignal>().To<InterstitialTimeCommand>();
+            commandBinder.Bind<PressedRewardedVideoSignal>().To<RewardedVideoCommand>();
             commandBinder.Bind<TurnBoatSignal>().To<TurnBoatCommand>();
             commandBinder.Bind<SoundTurnSignal>().To<SoundTurnCommand>();
             commandBinder.Bind<OpenShareSignal>().To<ShareScoreCommand>();

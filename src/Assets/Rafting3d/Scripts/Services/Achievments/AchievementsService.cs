@@ -16,6 +16,16 @@ namespace Assets.Rafting3d.Scripts.Services.Achievments
             });
         }
 
+        public void ShowAchievements()
+        {
+            Social.ShowAchievementsUI();
+        }
+
+        public void ShowLeaderboard()
+        {
+            Social.ShowLeaderboardUI();
+        }
+
         public void ReportScore(int score)
         {
             Social.ReportScore(score, LeaderboardId, success =>

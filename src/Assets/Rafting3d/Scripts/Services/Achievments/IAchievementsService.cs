@@ -5,5 +5,9 @@ namespace Assets.Rafting3d.Scripts.Services.Achievments
         void Init();
 
         void ReportScore(int score);
+
+        void ShowAchievements();
+
+        void ShowLeaderboard();
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using Assets.Rafting3d.Scripts.Models;
 using Rafting3d.Example;
 using UnityEngine;
+using Xunit;
 
 namespace Rafting3d.Tests
 {
@@ -32,6 +34,14 @@ namespace Rafting3d.Tests
             for (var frames = seconds / Engine.FixedStep; frames > 0 && !condition(); frames--)
                 Engine.Step();
             return condition();
+        }
+
+        /// <summary>Lets the run go on (no taps) until the Game Over screen is up and takes clicks.</summary>
+        public static void PlayUntilGameOver(Player player)
+        {
+            var model = player.Get<GameStateModelBase>();
+            Assert.True(RunUntil(() => model.CurrentUIState.Value == UIStateType.GameOver));
+            player.Do("wait 1.5");
         }
     }
 }

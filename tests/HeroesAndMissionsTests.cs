@@ -18,12 +18,6 @@ namespace Rafting3d.Tests
             return player.Get<IGarageModel>().GarageCollect.garagePositions.Single(p => p.id == id);
         }
 
-        private static void PlayUntilGameOver(Rafting3d.Example.Player player)
-        {
-            var model = player.Get<GameStateModelBase>();
-            Assert.True(Game.RunUntil(() => model.CurrentUIState.Value == UIStateType.GameOver));
-            player.Do("wait 1.5");
-        }
 
         [Fact]
         public void The_garage_lists_the_heroes_selects_an_owned_one_for_the_next_run_and_sends_a_mission_hero_to_the_missions()
@@ -57,7 +51,7 @@ namespace Rafting3d.Tests
             var player = Game.Start(2, prefs);
             var model = player.Get<GameStateModelBase>();
             player.Do("OnPlayClicked");
-            PlayUntilGameOver(player);
+            Game.PlayUntilGameOver(player);
             Assert.Contains("BuyHero: A new hero for 100 crystals", player.Screen());
 
             player.Do("OnBuyHeroButtonClicked");
@@ -85,7 +79,7 @@ namespace Rafting3d.Tests
             var player = Game.StartSeasoned(11);
             var model = player.Get<GameStateModelBase>();
             player.Do("OnPlayClicked");
-            PlayUntilGameOver(player);
+            Game.PlayUntilGameOver(player);
             Assert.Contains("Gift: A free gift! Open it", player.Screen());
 
             player.Do("OnGiftClicked");
@@ -116,7 +110,7 @@ namespace Rafting3d.Tests
             Assert.Equal(0, missions.LastMissionComplete.Value.Id);
             Assert.Equal(MissionType.PlayTotalOfGames, missions.CurrentMission.MissionType);
             Assert.True(missions.ToShowLastComplete);
-            PlayUntilGameOver(player);
+            Game.PlayUntilGameOver(player);
             Assert.False(missions.ToShowLastComplete);
 
             var hash = model.NewHeroByMissionsAvaliableHashCode.Value;
@@ -124,7 +118,7 @@ namespace Rafting3d.Tests
             Assert.True(Game.RunUntil(() => model.CurrentGameState.Value == GameState.Game, 2));
             Assert.Equal(1, missions.CurrentMission.CurrentParameter);
             Assert.Equal(GarageItemType.Locked, Hero(player, 2).ItemType.Value);
-            PlayUntilGameOver(player);
+            Game.PlayUntilGameOver(player);
 
             player = Game.Start(1, prefs);
             model = player.Get<GameStateModelBase>();

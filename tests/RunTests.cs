@@ -126,13 +126,11 @@ namespace Rafting3d.Tests
             var model = Model(player);
             System.Func<bool> running = () => model.CurrentGameState.Value == GameState.Game && model.CurrentUIState.Value == UIStateType.Game;
             player.Do("OnPlayClicked");
-            Assert.True(Game.RunUntil(() => model.CurrentUIState.Value == UIStateType.GameOver));
-            player.Do("wait 1.5");
+            Game.PlayUntilGameOver(player);
 
             player.Do("OnRestartClicked");
             Assert.True(Game.RunUntil(running, 2));
-            Assert.True(Game.RunUntil(() => model.CurrentUIState.Value == UIStateType.GameOver));
-            player.Do("wait 1.5");
+            Game.PlayUntilGameOver(player);
 
             player.Do("OnHomeClicked");
             Assert.Contains("UI: StartUI", player.Screen());
@@ -215,8 +213,7 @@ namespace Rafting3d.Tests
             Assert.True(model.CurrentBoatSector.Value > sector + 3);
             Assert.True(model.TutorialHasEverShown.Value);
 
-            Assert.True(Game.RunUntil(() => model.CurrentUIState.Value == UIStateType.GameOver));
-            player.Do("wait 1.5");
+            Game.PlayUntilGameOver(player);
             player.Do("OnRestartClicked");
             Assert.False(Game.RunUntil(() => model.CurrentUIState.Value == UIStateType.Tutorial, 10));
         }

@@ -10,12 +10,6 @@ namespace Rafting3d.Tests
     /// <summary>Shop, settings, links, ads and share, through the root as the example plays them; the services are stand-ins.</summary>
     public class ServicesTests
     {
-        private static void PlayUntilGameOver(Rafting3d.Example.Player player)
-        {
-            var model = player.Get<GameStateModelBase>();
-            Assert.True(Game.RunUntil(() => model.CurrentUIState.Value == UIStateType.GameOver));
-            player.Do("wait 1.5");
-        }
 
         [Fact]
         public void A_crystal_pack_is_only_given_when_the_store_answers_paid()
@@ -90,7 +84,7 @@ namespace Rafting3d.Tests
         {
             var player = Game.StartSeasoned(2);
             player.Do("OnPlayClicked");
-            PlayUntilGameOver(player);
+            Game.PlayUntilGameOver(player);
             var score = player.Get<GameStateModelBase>().CurrentScore.Value;
             player.Do("OnShareClicked");
             Assert.Contains(Engine.Printed, l => l.StartsWith("[share] Magic River: OMG! I scored " + score + " points in #MagicRiver!"));
@@ -99,7 +93,7 @@ namespace Rafting3d.Tests
             {
                 Assert.DoesNotContain("Video: Watch a video for a reward", player.Screen());
                 player.Do("OnRestartClicked");
-                PlayUntilGameOver(player);
+                Game.PlayUntilGameOver(player);
             }
             Assert.Contains("Video: Watch a video for a reward", player.Screen());
 

@@ -37,12 +37,10 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Plays nothing: it remembers whether it was asked to play, and the states' lengths and speeds.</summary>
     public sealed class Animation : Component
     {
         private readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-
-        /// <summary>The clip last asked for (host side, not Unity API).</summary>
-        public string Clip { get; private set; }
 
         public bool isPlaying { get; private set; }
 
@@ -65,7 +63,6 @@ namespace UnityEngine
 
         public bool Play(string animation)
         {
-            Clip = animation;
             return Play();
         }
 

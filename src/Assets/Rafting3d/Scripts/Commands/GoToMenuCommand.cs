@@ -3,7 +3,10 @@ using strange.extensions.command.impl;
 
 namespace Assets.Rafting3d.Scripts.Commands
 {
-    /// <summary>Home: PreGame makes the boat's state machine give way to a fresh start state, which waits in Menu for the next Play.</summary>
+    /// <summary>
+    /// Home: the boat's state machine only swaps its finished state (defeated or floating) for a fresh start state when
+    /// PreGame comes, and only sets off when PreGame comes again; so PreGame, then Menu, where the fresh state waits.
+    /// </summary>
     public class GoToMenuCommand : Command
     {
         [Inject]

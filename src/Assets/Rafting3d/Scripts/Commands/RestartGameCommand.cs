@@ -1,21 +1,13 @@
 using Assets.Rafting3d.Scripts.Models;
-using strange.extensions.command.impl;
 
 namespace Assets.Rafting3d.Scripts.Commands
 {
-    /// <summary>
-    /// Another run at once: PreGame makes the boat's finished state machine give way to a fresh start state,
-    /// Menu resets the river, and PreGame again sets the fresh state off.
-    /// </summary>
-    public class RestartGameCommand : Command
+    /// <summary>Another run at once: home, as GoToMenuCommand goes, then PreGame sets the boat's fresh start state off.</summary>
+    public class RestartGameCommand : GoToMenuCommand
     {
-        [Inject]
-        public GameStateModelBase GameStateModel { get; set; }
-
         public override void Execute()
         {
-            GameStateModel.CurrentGameState.Value = GameState.PreGame;
-            GameStateModel.CurrentGameState.Value = GameState.Menu;
+            base.Execute();
             GameStateModel.CurrentGameState.Value = GameState.PreGame;
         }
     }

@@ -14,7 +14,7 @@ namespace Rafting3d.Tests
         private const int Long = 1500;
         private readonly IGameLevelModel level;
         private readonly ILevelTypeResolver resolver;
-        private readonly ObstacleDesignDataView design;
+        private readonly DesignDataObject.ObstacleDesignData design;
 
         public LevelTests()
         {
@@ -25,7 +25,7 @@ namespace Rafting3d.Tests
             binder.Bind<IGameLevelModel>().To<GameLevelModel>().ToSingleton();
             level = binder.GetInstance<IGameLevelModel>();
             resolver = binder.GetInstance<ILevelTypeResolver>();
-            design = new ObstacleDesignDataView(binder.GetInstance<IDesignDataModel>().Data.obstacleDesignData);
+            design = binder.GetInstance<IDesignDataModel>().Data.obstacleDesignData;
         }
 
         private LevelFieldType[][] River()
@@ -57,7 +57,7 @@ namespace Rafting3d.Tests
 
             for (var row = 32; row < Long; row++)
             {
-                var start = design.ClusterStart(row);
+                var start = ClusterStart(row);
                 var location = resolver.GetLevelTypeForPositionWithoutTransitions(start);
                 foreach (var cell in river[row])
                     switch (cell)
@@ -95,9 +95,9 @@ namespace Rafting3d.Tests
             var river = River();
 
             Assert.All(Enumerable.Range(0, 15).Concat(Enumerable.Range(16, 15)), i => Assert.All(river[i], c => Assert.Equal(LevelFieldType.Water, c)));
-            Assert.Equal(design.Data.RiffNumberInFirstRow, river[15].Count(c => c == LevelFieldType.Riff_1x1));
+            Assert.Equal(design.RiffNumberInFirstRow, river[15].Count(c => c == LevelFieldType.Riff_1x1));
             Assert.Equal(LevelFieldType.Water, river[15][3]);
-            Assert.Equal(design.Data.RiffNumberInSecondRow, river[31].Count(c => c == LevelFieldType.Riff_1x1));
+            Assert.Equal(design.RiffNumberInSecondRow, river[31].Count(c => c == LevelFieldType.Riff_1x1));
         }
 
         [Fact]
@@ -111,24 +111,14 @@ namespace Rafting3d.Tests
             Assert.NotSame(before[100], after[100]);
             Assert.NotEqual(before.Skip(32).SelectMany(r => r), after.Skip(32).SelectMany(r => r));
             Assert.Equal(LevelFieldType.Water, after[15][3]);
-            Assert.Equal(design.Data.RiffNumberInFirstRow, after[15].Count(c => c == LevelFieldType.Riff_1x1));
+            Assert.Equal(design.RiffNumberInFirstRow, after[15].Count(c => c == LevelFieldType.Riff_1x1));
         }
 
-        /// <summary>Where the generator's clusters start: after the 32 first rows, each is DistanceBetweenClusters empty rows, then RowsInCluster rows.</summary>
-        private sealed class ObstacleDesignDataView
+        /// <summary>Where the generator's cluster holding the row starts: after the 32 first rows, each is DistanceBetweenClusters empty rows, then RowsInCluster rows.</summary>
+        private int ClusterStart(int row)
         {
-            public readonly DesignDataObject.ObstacleDesignData Data;
-
-            public ObstacleDesignDataView(DesignDataObject.ObstacleDesignData data)
-            {
-                Data = data;
-            }
-
-            public int ClusterStart(int row)
-            {
-                var period = Data.DistanceBetweenClusters + Data.RowsInCluster;
-                return row - ((row - 32) % period - Data.DistanceBetweenClusters);
-            }
+            var period = design.DistanceBetweenClusters + design.RowsInCluster;
+            return row - ((row - 32) % period - design.DistanceBetweenClusters);
         }
     }
 }

@@ -126,6 +126,14 @@ namespace Rafting3d.Tests
             var model = Model(player);
             System.Func<bool> running = () => model.CurrentGameState.Value == GameState.Game && model.CurrentUIState.Value == UIStateType.Game;
             player.Do("OnPlayClicked");
+            player.Do("wait 5");
+            player.Do("OnPauseClicked");
+            player.Do("OnHomeClicked");
+            player.Do("wait 6");
+            Assert.Equal(GameState.Menu, model.CurrentGameState.Value);
+            Assert.Equal(0, model.CurrentScore.Value);
+
+            player.Do("OnPlayClicked");
             Game.PlayUntilGameOver(player);
 
             player.Do("OnRestartClicked");
@@ -141,9 +149,11 @@ namespace Rafting3d.Tests
             player.Do("wait 5");
 
             player.Do("OnPauseClicked");
+            Engine.Printed.Clear();
             player.Do("OnRestartClicked");
             Assert.True(Game.RunUntil(running, 2));
             player.Do("wait 5");
+            Assert.Single(Engine.Printed, "[sound] Oar1");
 
             player.Do("OnPauseClicked");
             player.Do("OnHomeClicked");

@@ -154,11 +154,6 @@ namespace strange.extensions.signal.impl
             Listeners += listener;
         }
 
-        public void RemoveListener(Action<T> listener)
-        {
-            Listeners -= listener;
-        }
-
         public void Dispatch(T argument)
         {
             RunCommands(typeof(T), argument);
@@ -312,11 +307,9 @@ namespace strange.extensions.context.impl
         public readonly InjectionBinder injectionBinder = new InjectionBinder();
         public readonly CommandBinder commandBinder;
         public readonly MediationBinder mediationBinder;
-        public readonly ContextView contextView;
 
         public Context(ContextView view)
         {
-            contextView = view;
             commandBinder = new CommandBinder(injectionBinder);
             mediationBinder = new MediationBinder(injectionBinder);
             injectionBinder.Bind<IInjectionBinder>().ToValue(injectionBinder);

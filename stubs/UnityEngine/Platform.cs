@@ -105,6 +105,8 @@ namespace UnityEngine
             get
             {
                 SystemLanguage language;
+                if (CultureInfo.CurrentUICulture.Equals(CultureInfo.InvariantCulture))
+                    return SystemLanguage.Unknown; // no culture set, or no culture data (invariant globalization)
                 var name = CultureInfo.GetCultureInfo(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName).EnglishName;
                 return Enum.TryParse(name, out language) ? language : SystemLanguage.Unknown;
             }

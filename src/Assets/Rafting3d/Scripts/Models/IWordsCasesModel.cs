@@ -8,7 +8,7 @@ namespace Assets.Rafting3d.Scripts.Models
         string CorrectlyPlugToString(string text, int number, SystemLanguage language);
     }
 
-    /// <summary>The forms of one word in one language: for one, for a few (where the language has it), for many.</summary>
+    /// <summary>The forms of one word in one language: the first for one, the second for any other number.</summary>
     [Serializable]
     public class WordCase
     {

@@ -10,9 +10,17 @@ namespace Rafting3d.Tests
     /// <summary>Starts the game as the example does, with saved progress in a file of the test's own.</summary>
     public static class Game
     {
+        /// <summary>The tests' saved-progress files, deleted when the tests end.</summary>
+        private static readonly string PrefsFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "rafting3d-" + Guid.NewGuid())).FullName;
+
+        static Game()
+        {
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(PrefsFolder, true);
+        }
+
         public static string NewPrefsFile(string json = "{}")
         {
-            var file = Path.Combine(Path.GetTempPath(), "rafting3d-" + Guid.NewGuid() + ".json");
+            var file = Path.Combine(PrefsFolder, Guid.NewGuid() + ".json");
             File.WriteAllText(file, json);
             return file;
         }

@@ -1,5 +1,6 @@
 using System.Linq;
 using Assets.Rafting3d.Scripts.Models;
+using Assets.Rafting3d.Scripts.Models.GameLevelModel;
 using Assets.Rafting3d.Scripts.Models.Missions;
 using Assets.Rafting3d.Scripts.Signals.ViewSignals;
 using strange.extensions.injector.api;
@@ -45,7 +46,7 @@ namespace Rafting3d.Tests
         }
 
         [Fact]
-        public void At_game_over_100_crystals_buy_and_select_a_random_crystal_hero_and_fewer_buy_nothing()
+        public void At_game_over_100_crystals_buy_and_select_a_random_crystal_hero_kept_after_a_restart_and_fewer_buy_nothing()
         {
             var prefs = Game.NewPrefsFile("{" + Seasoned + ",\"GameStateModel.CrystalsCount\":120}");
             var player = Game.Start(2, prefs);
@@ -70,7 +71,9 @@ namespace Rafting3d.Tests
 
             player.Do("OnRestartClicked");
             Assert.Contains("hero Boat_" + hero.Name + "(Clone)", player.Screen());
-            Assert.Equal(GarageItemType.Bought, Hero(Game.Start(2, prefs), hero.id).ItemType.Value);
+            player = Game.Start(2, prefs);
+            Assert.Equal(GarageItemType.Bought, Hero(player, hero.id).ItemType.Value);
+            Assert.Equal(hero.id, player.Get<IHeroSelectionModel>().CurrentSelectedHeroID.Value);
         }
 
         [Fact]
@@ -139,6 +142,7 @@ namespace Rafting3d.Tests
             Game.Start();
             var parameters = Resources.Load<MissionParameters>("MissionParameters");
             var saved = parameters.MissionSaves.ToArray();
+            parameters.MissionSaves = new Mission[0];
 
             parameters.Generate();
 
@@ -169,6 +173,8 @@ namespace Rafting3d.Tests
             var total = start(MissionType.CollectCrystalsTotal, 3);
             var noCrystals = start(MissionType.ScoreWithoutAnyCrystalsCollect, 3);
             var games = start(MissionType.PlayTotalOfGames, 2);
+            var scoreTotal = start(MissionType.CollectScoreTotal, 5);
+            var withoutLoss = start(MissionType.CollectCrystalsWithoutLoseAnyone, 5);
             var completed = 0;
             total.MissionComplete += () => completed++;
             crystal.Dispatch();
@@ -178,6 +184,7 @@ namespace Rafting3d.Tests
             model.CurrentScore.Value = 1;
             model.CurrentScore.Value = 2;
             Assert.Equal(2, noCrystals.CurrentParameter);
+            Assert.Equal(2, scoreTotal.CurrentParameter);
             crystal.Dispatch();
             crystal.Dispatch();
             Assert.Equal(2, inGame.CurrentParameter);
@@ -188,8 +195,19 @@ namespace Rafting3d.Tests
             newRun();
             Assert.Equal(0, inGame.CurrentParameter);
             Assert.Equal(2, games.CurrentParameter);
+            model.CurrentScore.Value = 0;
+            Assert.Equal(2, scoreTotal.CurrentParameter);
             crystal.Dispatch();
             Assert.Equal(1, completed);
+
+            newRun();
+            var level = player.Get<IGameLevelModel>();
+            var bonusRows = Enumerable.Range(0, 300).Where(i => level.GetRowAtPosition(i).Contains(LevelFieldType.Bonus_1x1)).ToList();
+            crystal.Dispatch();
+            model.CurrentBoatSector.Value = bonusRows[0] + 5;
+            Assert.Equal(1, withoutLoss.CurrentParameter);
+            model.CurrentBoatSector.Value = bonusRows[1] + 5;
+            Assert.Equal(0, withoutLoss.CurrentParameter);
         }
     }
 }

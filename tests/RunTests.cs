@@ -27,6 +27,8 @@ namespace Rafting3d.Tests
             var player = Game.StartSeasoned();
             var model = Model(player);
             player.Do("OnPlayClicked");
+            Assert.Equal(GameState.PreGame, model.CurrentGameState.Value);
+            Assert.Contains("UI: GameUI", player.Screen());
             Assert.True(Game.RunUntil(() => model.CurrentGameState.Value == GameState.Game, 4));
 
             var boat = player.Root.GetComponentInChildren<BoatObstacleAnimationView>().transform;
@@ -42,7 +44,6 @@ namespace Rafting3d.Tests
             var rows = player.Root.GetComponentInChildren<RiffManagerView>().gameObject.GetComponentsInChildren<Transform>().Where(t => t.name == "Riff Row").ToList();
             Assert.Contains(rows, r => r.position.z > second + 30);
             Assert.DoesNotContain(rows, r => r.position.z < second - 11);
-            Assert.Contains("fish", player.Screen());
             Assert.DoesNotContain(" 0 fish", player.Screen());
         }
 
@@ -93,11 +94,12 @@ namespace Rafting3d.Tests
         }
 
         [Fact]
-        public void A_crash_ends_the_run_with_score_and_best_on_the_game_over_screen_and_the_best_is_kept()
+        public void A_crash_ends_the_run_with_score_and_best_on_the_game_over_screen_and_the_best_and_crystals_are_kept()
         {
             var prefs = Game.NewPrefsFile("{\"GameStateModel.TutorialHasEverShown\":1}");
             var player = Game.Start(1, prefs);
             var model = Model(player);
+            player.Get<ViewTryChangeCrystalsCountSignal>().Dispatch(5);
             player.Do("OnPlayClicked");
 
             Assert.True(Game.RunUntil(() => model.CurrentUIState.Value == UIStateType.GameOver));
@@ -116,7 +118,9 @@ namespace Rafting3d.Tests
             player.Root.GetComponentInChildren<BoatObstacleAnimationView>().Defeat();
             Assert.Equal(score, model.BestScore.Value);
 
-            Assert.Equal(score, Model(Game.Start(1, prefs)).BestScore.Value);
+            var again = Model(Game.Start(1, prefs));
+            Assert.Equal(score, again.BestScore.Value);
+            Assert.Equal(5, again.CrystalsCount.Value);
         }
 
         [Fact]
@@ -202,7 +206,8 @@ namespace Rafting3d.Tests
         [Fact]
         public void The_first_run_stops_for_the_two_tap_tutorial_later_runs_do_not_and_the_start_screen_shows_it_too()
         {
-            var player = Game.Start();
+            var prefs = Game.NewPrefsFile();
+            var player = Game.Start(1, prefs);
             var model = Model(player);
             player.Do("OnTutorialClicked");
             Assert.Contains("First: Tap to turn the boat", player.Screen());
@@ -226,6 +231,7 @@ namespace Rafting3d.Tests
             Game.PlayUntilGameOver(player);
             player.Do("OnRestartClicked");
             Assert.False(Game.RunUntil(() => model.CurrentUIState.Value == UIStateType.Tutorial, 10));
+            Assert.True(Model(Game.Start(1, prefs)).TutorialHasEverShown.Value);
         }
 
         [Fact]

@@ -102,5 +102,16 @@ namespace Rafting3d.Tests
             Assert.Contains("[Heyzap] rewarded video shown: default", Engine.Printed);
             Assert.Contains("AfterVideo: Thanks for watching: here is your reward", player.Screen());
         }
+
+        [Fact]
+        public void Texts_take_the_word_forms_their_number_needs_and_a_language_without_forms_takes_English_ones()
+        {
+            var player = Game.Start();
+            player.Get<GameStateModelBase>().CurrentScore.Value = 1;
+            player.Get<UISignals.OpenShareSignal>().Dispatch();
+            Assert.Contains(Engine.Printed, l => l.StartsWith("[share] Magic River: OMG! I scored 1 point in #MagicRiver!"));
+
+            Assert.Equal("Complete 1 mission", player.Get<IWordsCasesModel>().CorrectlyPlugToString("Complete {0} missions", 1, SystemLanguage.Russian));
+        }
     }
 }

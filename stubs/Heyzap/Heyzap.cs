@@ -1,5 +1,5 @@
 // Stand-in for the Heyzap ads SDK (its old global API), not Heyzap: no ads are shown here, it prints what it is asked;
-// a rewarded video that is shown reports, on the next frame, that it was watched to the end.
+// a rewarded video that is shown reports, on the next frame, that it was watched to the end, if one was fetched.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -37,9 +37,9 @@ public static class HZIncentivizedAd
     public static void show(string tag)
     {
         Engine.Print("[Heyzap] rewarded video shown: " + tag);
-        fetched.Remove(tag);
+        var state = fetched.Remove(tag) ? "incentivized_result_complete" : "show_failed";
         var listener = displayListener;
-        Engine.AtNextFrame(() => listener("incentivized_result_complete", tag));
+        Engine.AtNextFrame(() => listener(state, tag));
     }
 
     private static Action<string, string> displayListener = (state, tag) => { };

@@ -147,6 +147,7 @@ namespace UnityEngine
     public struct Bounds
     {
         public Vector3 center, extents;
+        public Vector3 size { get { return extents * 2; } }
     }
 
     public struct RaycastHit

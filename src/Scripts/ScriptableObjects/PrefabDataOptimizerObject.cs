@@ -13,6 +13,7 @@ namespace Assets.EditorScripts
   /// <summary>
   /// Prefab data for optimization
   /// </summary>
+  [Serializable]
   public class PrefabFileData
   {
     public string GUID;

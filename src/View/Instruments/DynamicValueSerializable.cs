@@ -59,7 +59,7 @@ namespace Assets.Shapes.Scripts.Instruments
           SaveToPrefs();
         }
 
-        if (!dynamicValue.Equals(temp))
+        if (dynamicValue == null ? temp != null : !dynamicValue.Equals(temp))
         {
           ValueChangedEvent(value);
         }

@@ -38,6 +38,7 @@ namespace Assets.Rafting3d.Scripts.Views
             {
                 transform.position = targetAnchor.position - teleportDeltaPos;
                 SkipOneUpdate = false;
+                return;
             }
 
             transform.position = targetAnchor.position - realDeltaPos;

@@ -33,7 +33,7 @@ namespace BrivaZo.Model
       {
         var temp = dynamicValue;
         dynamicValue = value;
-        if (dynamicValue == null || !dynamicValue.Equals(temp))
+        if (dynamicValue == null ? temp != null : !dynamicValue.Equals(temp))
         {
           ValueChangedEvent();
         }

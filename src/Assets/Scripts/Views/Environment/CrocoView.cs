@@ -34,7 +34,7 @@ namespace Assets.Rafting3d.Scripts.Views.Environment
         RaycastHit hit = new RaycastHit();
         Vector3 localHitDelta = Vector3.zero;
 
-        float trailTime = 0.0f;
+        float[] trailTimes = new float[0];
 
         [Inject]
         public UniversePaddingStarted UniversePaddingStartedSignal { get; set; }
@@ -53,9 +53,9 @@ namespace Assets.Rafting3d.Scripts.Views.Environment
 
         void UniverseStartedPadding()
         {
+            trailTimes = Array.ConvertAll(trails, trail => trail.time);
             foreach (var trail in trails)
             {
-                trailTime = trail.time;
                 trail.time = 0;
             }
             StartCoroutine(DelayedStartTrails());
@@ -64,9 +64,9 @@ namespace Assets.Rafting3d.Scripts.Views.Environment
         private IEnumerator DelayedStartTrails()
         {
             yield return new WaitForEndOfFrame();
-            foreach (var trail in trails)
+            for (var i = 0; i < trails.Length; i++)
             {
-                trail.time = trailTime;
+                trails[i].time = trailTimes[i];
             }
         }
 
@@ -114,7 +114,7 @@ namespace Assets.Rafting3d.Scripts.Views.Environment
             Crocodile.transform.localPosition = targetPos;
 
 
-            coll.size = SwimmingColliderGeometry.extents;
+            coll.size = SwimmingColliderGeometry.size;
             coll.center = SwimmingColliderGeometry.center;
             obst.ObstacleType = ObstacleType.BoatDestructor;
 

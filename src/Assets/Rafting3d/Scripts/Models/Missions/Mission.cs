@@ -77,6 +77,7 @@ namespace Assets.Rafting3d.Scripts.Models.Missions
         protected virtual void Discard()
         {
             DeleteFromPrefs();
+            stateModel.CurrentGameState.ValueChangedEvent -= GameStateChanged;
         }
 
         private void GameStateChanged()

@@ -164,7 +164,7 @@ namespace Assets.Rafting3d.Scripts.Views.UI
         private float GetScrollPosition()
         {
             float position = HeroSelectionModel.CurrentSelectedHeroID.Value / 2 + 1;
-            float lenght = GarageModel.GarageCollect.garagePositions.Length / 2;
+            float lenght = (GarageModel.GarageCollect.garagePositions.Length + 1) / 2;
 
             return (lenght - position) / (lenght - 1);
         }

@@ -419,7 +419,7 @@ namespace Assets.Rafting3d.Scripts.Models.GameLevelModel
 			RemoveColumnFromFreeSpaces(cell);
 			RemoveColumnFromFreeSpaces(cell + 1);
 
-			obstacleCellsToFillLeft -= 1;
+			obstacleCellsToFillLeft -= 2;
 		}
 
 		void GenerateBridge_2x1()

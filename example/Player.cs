@@ -69,8 +69,8 @@ namespace Rafting3d.Example
             var targets = Root.GetComponentsInChildren<MonoBehaviour>().Where(b => b.GetType().GetMethod(handler) != null).ToList();
             if (Root.GetComponentsInChildren<Transform>().Any(t => t.name == "Blocker"))
                 Console.WriteLine("the screen is blocked for a moment");
-            else if (index >= targets.Count)
-                Console.WriteLine("nothing on the screen answers " + handler + (index > 0 ? " " + index : ""));
+            else if (index < 0 || index >= targets.Count)
+                Console.WriteLine("nothing on the screen answers " + handler + (index != 0 ? " " + index : ""));
             else
             {
                 var method = targets[index].GetType().GetMethod(handler);

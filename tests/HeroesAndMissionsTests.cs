@@ -27,6 +27,7 @@ namespace Rafting3d.Tests
             var model = player.Get<GameStateModelBase>();
 
             player.Do("OnGarageClicked");
+            player.Do("OnPointerClick -1");
             Assert.Contains("UI: GarageUI", player.Screen());
             Assert.Contains("MissionLocked: Complete 5 missions", player.Screen());
             Assert.Contains("Locked: 100 crystals", player.Screen());
@@ -51,6 +52,8 @@ namespace Rafting3d.Tests
             var prefs = Game.NewPrefsFile("{" + Seasoned + ",\"GameStateModel.CrystalsCount\":120}");
             var player = Game.Start(2, prefs);
             var model = player.Get<GameStateModelBase>();
+            var bought = 0;
+            ((GarageModel)player.Get<IGarageModel>()).BoughtItemsChanged += () => bought = player.Get<IGarageModel>().GetBoughtCount();
             player.Do("OnPlayClicked");
             Game.PlayUntilGameOver(player);
             Assert.Contains("BuyHero: A new hero for 100 crystals", player.Screen());
@@ -62,6 +65,7 @@ namespace Rafting3d.Tests
             Assert.Equal(GarageItemBuyType.Crystals, hero.BuyType);
             Assert.Equal(GarageItemType.Bought, hero.ItemType.Value);
             Assert.Contains("HeroTaken: New hero unlocked!", player.Screen());
+            Assert.Equal(2, bought);
 
             player.Do("OnBuyHeroButtonClicked");
             player.Do("wait 1.5");
@@ -133,6 +137,8 @@ namespace Rafting3d.Tests
             Assert.Equal(2, missions.MissionsCountComplete);
             Assert.Equal(GarageItemType.Bought, Hero(player, 2).ItemType.Value);
             Assert.NotEqual(hash, model.NewHeroByMissionsAvaliableHashCode.Value);
+            Assert.True(Game.RunUntil(() => player.Screen().Contains("MissionAndHero: "), 1));
+            Assert.DoesNotContain("MissionComplete: ", player.Screen());
             Assert.Equal(GarageItemType.Locked, Hero(player, 4).ItemType.Value);
         }
 

@@ -45,6 +45,11 @@ namespace Rafting3d.Tests
             Assert.Contains(rows, r => r.position.z > second + 30);
             Assert.DoesNotContain(rows, r => r.position.z < second - 11);
             Assert.DoesNotContain(" 0 fish", player.Screen());
+
+            model.CurrentBoatSector.Value = 300;
+            model.CurrentBoatSector.Value = second;
+            player.Do("wait 3");
+            Assert.Single(player.Root.GetComponentInChildren<BackgroundView>().transform.Cast<Transform>());
         }
 
         [Fact]
@@ -165,6 +170,10 @@ namespace Rafting3d.Tests
             Assert.Equal(GameState.Menu, model.CurrentGameState.Value);
             player.Do("OnPlayClicked");
             Assert.True(Game.RunUntil(running, 4));
+            player.Do("OnPauseClicked");
+            player.Do("OnHomeClicked");
+            player.Do("wait 3");
+            Assert.Contains("start bridge", player.Screen());
         }
 
         [Fact]
@@ -191,11 +200,14 @@ namespace Rafting3d.Tests
             Assert.True(model.CurrentBoatSector.Value > sector);
             Assert.DoesNotContain(Engine.Printed, l => l.StartsWith("[sound]"));
 
-            player.Do("focus true");
+            player.Do("focus false");
             Assert.Contains("UI: PauseUI", player.Screen());
             sector = model.CurrentBoatSector.Value;
             player.Do("wait 1");
             Assert.Equal(sector, model.CurrentBoatSector.Value);
+            player.Do("OnMissionsClicked");
+            player.Do("focus false");
+            Assert.Contains("UI: PauseUI Notifications", player.Screen());
             player.Do("OnResumeClicked");
             player.Do("wait 1");
             Assert.True(model.CurrentBoatSector.Value > sector);

@@ -111,9 +111,9 @@ namespace Assets.Rafting3d.Scripts.Models
             if (position != null)
             {
                 position.ItemType.Value = GarageItemType.Bought;
+                Save();
                 BoughtItemsChanged();
                 if(withSound)PlayAudioSignal.Dispatch(AudioClips.BuyHero);
-                Save();
             }
             else
             {

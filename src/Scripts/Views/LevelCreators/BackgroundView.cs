@@ -35,6 +35,8 @@ namespace Assets.Rafting3d.Scripts.Views.LevelCreators
             {
                 instancedType = type;
                 StopAllCoroutines();
+                foreach (Transform old in transform)
+                    if (old.gameObject != instancedBack) Destroy(old.gameObject);
                 StartCoroutine(FadeOutBackGround(instancedBack));
                 StartCoroutine(CreateAndFadeInBackGround(type));
             }
@@ -50,6 +52,9 @@ namespace Assets.Rafting3d.Scripts.Views.LevelCreators
 
         private void Reset()
         {
+            StopAllCoroutines();
+            foreach (Transform old in transform)
+                if (old.gameObject != instancedBack) Destroy(old.gameObject);
             if (instancedBack != null)
             {
                 Destroy(instancedBack);

@@ -274,8 +274,7 @@ namespace Assets.Rafting3d.Scripts.Views.LevelCreators
                         giObj = objectPool.CreateObject(WoodenHorisontal1x1Prefab);
                         break;
                     case LevelFieldType.Scree:
-                        var boatPos = GameStateModelBase.CurrentBoatSector.Value;
-                        type = LevelTResolver.GetLevelTypeForPositionWithoutTransitions(boatPos);
+                        type = LevelTResolver.GetLevelTypeForPositionWithoutTransitions(position);
                         if (type == LocationType.Forest)
                         {
                             break;

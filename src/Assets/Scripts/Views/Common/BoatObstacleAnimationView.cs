@@ -111,6 +111,7 @@ namespace Assets.Rafting3d.Scripts.Views.Common
             else
             {
                 CancelInvoke(nameof(StartNormalSwimming));           
+                CancelInvoke(nameof(HideBridge));
             }
         }
 

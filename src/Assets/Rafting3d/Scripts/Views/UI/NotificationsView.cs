@@ -29,6 +29,7 @@ namespace Assets.Rafting3d.Scripts.Views.UI
 
         bool NewHeroIEnumWaiting;
         bool NewMissionsIEnumWaiting;
+        IEnumerator missionNotification, newHeroNotification;
 
         enum NotificationType
         {
@@ -55,12 +56,12 @@ namespace Assets.Rafting3d.Scripts.Views.UI
 
         void StartMissionsNotifyCoroutine()
         {
-            StartCoroutine(MissionNotification());
+            StartCoroutine(missionNotification = MissionNotification());
         }
 
         void StartNewHeroNotifyCoroutine()
         {
-            StartCoroutine(NewHeroNotification());
+            StartCoroutine(newHeroNotification = NewHeroNotification());
         }
 
         System.Collections.IEnumerator MissionNotification()
@@ -70,7 +71,7 @@ namespace Assets.Rafting3d.Scripts.Views.UI
             if (NewHeroIEnumWaiting)
             {
                 NewHeroIEnumWaiting = false;
-                StopCoroutine(NewHeroNotification());
+                StopCoroutine(newHeroNotification);
                 StartCoroutine(BothNotifications());
                 yield break;
             }
@@ -94,7 +95,7 @@ namespace Assets.Rafting3d.Scripts.Views.UI
             if (NewMissionsIEnumWaiting)
             {
                 NewMissionsIEnumWaiting = false;
-                StopCoroutine(MissionNotification());
+                StopCoroutine(missionNotification);
                 StartCoroutine(BothNotifications());
                 yield break;
             }

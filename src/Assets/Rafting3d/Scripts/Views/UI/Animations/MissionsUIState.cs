@@ -12,7 +12,7 @@ namespace Assets.Rafting3d.Scripts.Views
 
         public override void TransitionTo(UIStateType type)
         {
-            context.uiNodes.ShopUI.SetActive(false);
+            context.uiNodes.MissionsUI.Hide(true);
 
             switch (type)
             {

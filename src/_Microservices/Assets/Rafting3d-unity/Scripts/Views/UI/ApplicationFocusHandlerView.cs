@@ -21,9 +21,9 @@ namespace Assets.Rafting3d.Scripts.Views.UI
 
         
         
-        private void OnApplicationFocus(bool paused)
+        private void OnApplicationFocus(bool hasFocus)
         {
-            if (paused)
+            if (!hasFocus)
             {
                 if (GameStateModel.CurrentGameState.Value == GameState.Game || 
                     GameStateModel.CurrentGameState.Value == GameState.PreGame) 

@@ -307,7 +307,7 @@ public class GameOverUIView : UINode
     {
         for (int i = 0; i < ObjectsToHideManually.Length; i++)
         {
-            ObjectsToHideManually[i].transform.localPosition = ObjectsToHideDefPosition[i];
+            ObjectsToHideManually[i].anchoredPosition = ObjectsToHideDefPosition[i];
         }
     }
 
@@ -334,7 +334,7 @@ public class GameOverUIView : UINode
                     continue;
                 var go = ObjectsToHideManually[i];
 
-                Vector2 v2 = Vector2.Lerp(go.transform.localPosition, ObjectsToHideDefPosition[i], Time.deltaTime * 3);
+                Vector2 v2 = Vector2.Lerp(go.anchoredPosition, ObjectsToHideDefPosition[i], Time.deltaTime * 3);
                 go.anchoredPosition = v2;
             }
 

@@ -1,39 +1,83 @@
-using System.Collections.Generic;
-using Assets.Shapes.Scripts.Instruments;
-using BrivaZo.Model;
 using UnityEngine;
 
 namespace Assets.Rafting3d.Scripts.Models
 {
-	#region TemporalyIndefined
+	public sealed class GameStateModel : GameStateModelBase
+	{
 
-    public abstract class GameStateModelBase
-    {
-        public int InterstitialTimeOccurs;
-		public DynamicValue<int> BoatRotationPhase = new DynamicValue<int>();
-        public DynamicValue<GameState> CurrentGameState = new DynamicValue<GameState>();
-        public DynamicValue<UIStateType> PreviousUIState = new DynamicValue<UIStateType>();
-        public DynamicValue<UIStateType> CurrentUIState = new DynamicValue<UIStateType>();
-		public DynamicValue<int> CurrentBoatSector = new DynamicValue<int>();
-        public DynamicValue<int> CurrentScore = new DynamicValue<int>();
-        public DynamicValue<int> BestScore = new DynamicValue<int>();
-        public DynamicValue<int> CrystalsCount = new DynamicValue<int>();
-		public DynamicValue<bool> BoatScroll = new DynamicValue<bool>();
-		public DynamicValue<bool> TutorialHasEverShown = new DynamicValue<bool>();
-		public DynamicValue<bool> BoatRotationEnabled = new DynamicValue<bool>();
-        public DynamicValue<bool> SoundOn = new DynamicValue<bool>();
-        public DynamicValue<bool> NoAddsPurchsed = new DynamicValue<bool>();
-		public DynamicValue<int>  TimesVideoRewardSkipped = new DynamicValue<int>();
-        public DynamicValue<int> NewHeroByMissionsAvaliableHashCode = new DynamicValue<int>();
-        public DynamicValue<int> LastHeroOpenedByButton = new DynamicValue<int>();
-        public DynamicValue<int> CrystalsAtStartGame = new DynamicValue<int>();
+		const string BestScoreSavedKey = "GameStateModel.BestScore";
+		const string CrystalsCountSavedKey = "GameStateModel.CrystalsCount";
+		const string TutorialHasEverShownSavedKey = "GameStateModel.TutorialHasEverShown";
+		const string SoundOnSavedKey = "GameStateModel.SoundOn";
+		const string NoAddsPurchsedKey = "GameStateModel.NoAddsPurchsed";
 
-        public DynamicValueSerializable<int> GamesPlayed = new DynamicValueSerializable<int>(0, "GamesPlayed");
-        public DynamicValueSerializable<List<int>> GameScoresList = new DynamicValueSerializable<List<int>>(new List<int>(), "GameScoresList");
-        public DynamicValueSerializable<List<int>> GameScoreSentDict = new DynamicValueSerializable<List<int>>(new List<int>(), "GameScoreSentDict");
 
-        public DynamicValue<bool> HaveNewHeroToShowOnBridge = new DynamicValue<bool>();
+
+		[PostConstruct]
+		public void Init()
+		{
+			if (PlayerPrefs.HasKey(NoAddsPurchsedKey))
+			{
+				var val = (PlayerPrefs.GetInt(NoAddsPurchsedKey) == 0) ? false : true;
+				NoAddsPurchsed.Value = val;
+			}
+			NoAddsPurchsed.ValueChangedEvent += OnNoaddsUpdate;
+
+			if (PlayerPrefs.HasKey(BestScoreSavedKey))
+			{
+				var val = PlayerPrefs.GetInt(BestScoreSavedKey);
+				BestScore.Value = val;
+
+			}
+
+			BestScore.ValueChangedEvent += OnBestUpdate;
+
+			if (PlayerPrefs.HasKey(CrystalsCountSavedKey))
+			{
+				var val = PlayerPrefs.GetInt(CrystalsCountSavedKey);
+				CrystalsCount.Value = val;
+
+			}
+			CrystalsCount.ValueChangedEvent += OnCrystalsUpdate;
+
+			var tutorial = PlayerPrefs.GetInt(TutorialHasEverShownSavedKey, 0);
+			TutorialHasEverShown.Value = tutorial == 0 ? false : true;
+
+			TutorialHasEverShown.ValueChangedEvent += OnTutorialHasEverShownUpdate;
+
+			var sound = PlayerPrefs.GetInt(SoundOnSavedKey, 1);
+			SoundOn.Value = sound == 0 ? false : true;
+
+			SoundOn.ValueChangedEvent += OnSoundOnUpdate;
+
+
+		}
+
+		void OnBestUpdate()
+		{
+			PlayerPrefs.SetInt(BestScoreSavedKey, BestScore.Value);
+		}
+
+		void OnNoaddsUpdate()
+		{
+			PlayerPrefs.SetInt(NoAddsPurchsedKey, NoAddsPurchsed.Value ? 1 : 0);
+		}
+
+		void OnCrystalsUpdate()
+		{
+			PlayerPrefs.SetInt(CrystalsCountSavedKey, CrystalsCount.Value);
+		}
+
+		void OnTutorialHasEverShownUpdate()
+		{
+
+			PlayerPrefs.SetInt(TutorialHasEverShownSavedKey, TutorialHasEverShown.Value ? 1 : 0);
+		}
+
+		void OnSoundOnUpdate()
+		{
+			PlayerPrefs.SetInt(SoundOnSavedKey, SoundOn.Value ? 1 : 0);
+		}
 
 	}
-    #endregion
 }

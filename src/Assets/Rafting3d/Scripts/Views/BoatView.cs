@@ -103,10 +103,8 @@ namespace Assets.Rafting3d.Scripts.Views
             int id = HeroSelectionModel.CurrentSelectedHeroID.Value;
             Destroy(BoatModel);
 
-            GameObject BoatPrefab =  Instantiate(GarageModel.GarageCollect
+            BoatModel = Instantiate(GarageModel.GarageCollect
                 .garagePositions.Where(pos => pos.id == id).Select(pos => pos.BoatPrefab).FirstOrDefault());
-
-            BoatModel = BoatPrefab;
             BoatModel.transform.SetParent(BoatParent.transform);
             BoatModel.transform.localPosition = boatPosition;
             BoatModel.transform.rotation = boatRotation;
@@ -178,9 +176,7 @@ namespace Assets.Rafting3d.Scripts.Views
                 return;
             targetRotation = targetRotations[GameStateModel.BoatRotationPhase.Value + targetRotationsMedian];
 
-            float targetStraifSpeed = 0;
-            targetStraifSpeed = (DesignDataModel.Data.boatDesignData.TapImpulses[GameStateModel.BoatRotationPhase.Value + targetRotationsMedian]);             
-            targetSpeed = targetStraifSpeed;
+            targetSpeed = DesignDataModel.Data.boatDesignData.TapImpulses[GameStateModel.BoatRotationPhase.Value + targetRotationsMedian];
         }
 
         private void OnBoatDestroyed()

@@ -1,10 +1,8 @@
 namespace Assets.Rafting3d.Scripts.Models.GameLevelModel
 {
-    /// <summary>The generator writes the first name of each pair, the views read the second.</summary>
     public enum LevelFieldType
     {
-        Free = 0,
-        Water = Free,
+        Water,
         Riff_1x1,
         Riff_2x1,
         Riff_2x2,
@@ -14,18 +12,12 @@ namespace Assets.Rafting3d.Scripts.Models.GameLevelModel
         Crocodile,
         IceFloater,
         SideIce,
-        Bonus,
-        Bonus_1x1 = Bonus,
-        Island,
-        ForestIsland = Island,
-        ForestCoastWood,
-        CoastTree_2x1 = ForestCoastWood,
-        Wood_1x1_Vertical,
-        WoodsVertical1x1 = Wood_1x1_Vertical,
-        Wood_1x1_Horisontal,
-        WoodsHorisontal1x1 = Wood_1x1_Horisontal,
-        Wood_2x6_Vertical,
-        WoodsHorisontal2x6 = Wood_2x6_Vertical
+        Bonus_1x1,
+        ForestIsland,
+        CoastTree_2x1,
+        WoodsVertical1x1,
+        WoodsHorisontal1x1,
+        WoodsHorisontal2x6
     }
 
     public enum LocationType

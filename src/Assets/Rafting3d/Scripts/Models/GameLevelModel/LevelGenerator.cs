@@ -85,7 +85,7 @@ namespace Assets.Rafting3d.Scripts.Models.GameLevelModel
 
 
 			GenerateForestCoastWood();
-			GenerateWoods_2x6_Vertical();
+			GenerateWoods_2x6_Horisontal();
 			GenerateScree();
 
 			GenerateBonuses();
@@ -359,7 +359,7 @@ namespace Assets.Rafting3d.Scripts.Models.GameLevelModel
 			if (Random.Range(0, 1.0f) > designData.Data.obstacleDesignData.IslandSpawnChanceInCluster)
 				return;
 
-			list[3] = LevelFieldType.Island;
+			list[3] = LevelFieldType.ForestIsland;
 
 			obstacleCellsToFillLeft = 0;
 
@@ -389,7 +389,7 @@ namespace Assets.Rafting3d.Scripts.Models.GameLevelModel
 			if (cell == -1)
 				return;
 
-			list[cell] = LevelFieldType.ForestCoastWood;
+			list[cell] = LevelFieldType.CoastTree_2x1;
 			RemoveColumnFromFreeSpaces(cell);
 			RemoveColumnFromFreeSpaces(cell + 1);
 
@@ -567,7 +567,7 @@ namespace Assets.Rafting3d.Scripts.Models.GameLevelModel
 
 			if (cell == -1)
 				return;
-			list[cell] = LevelFieldType.Wood_1x1_Vertical;
+			list[cell] = LevelFieldType.WoodsVertical1x1;
 
 			RemoveColumnFromFreeSpaces(cell);
 
@@ -596,7 +596,7 @@ namespace Assets.Rafting3d.Scripts.Models.GameLevelModel
 			if (cell == -1)
 				return;
 
-			list[cell] = LevelFieldType.Wood_1x1_Horisontal;
+			list[cell] = LevelFieldType.WoodsHorisontal1x1;
 
 			RemoveColumnFromFreeSpaces(cell);
 
@@ -605,7 +605,7 @@ namespace Assets.Rafting3d.Scripts.Models.GameLevelModel
 		}
 
 
-		void GenerateWoods_2x6_Vertical()
+		void GenerateWoods_2x6_Horisontal()
 		{
 			var lvlType = levelTypeResolver.GetLevelTypeForPositionWithoutTransitions(ListToFill.Count);
 
@@ -622,7 +622,7 @@ namespace Assets.Rafting3d.Scripts.Models.GameLevelModel
 				return;
 
 			var col = Random.Range(1, rowLength - 2);
-			list[col] = LevelFieldType.Wood_2x6_Vertical;
+			list[col] = LevelFieldType.WoodsHorisontal2x6;
 
 			RemoveColumnFromFreeSpaces(col);
 			RemoveColumnFromFreeSpaces(col + 1);
@@ -649,7 +649,7 @@ namespace Assets.Rafting3d.Scripts.Models.GameLevelModel
 				if (cell == -1)
 					return;
 
-				list[cell] = LevelFieldType.Bonus;
+				list[cell] = LevelFieldType.Bonus_1x1;
 
 				RemoveColumnFromFreeSpaces(cell);
 
@@ -682,7 +682,7 @@ namespace Assets.Rafting3d.Scripts.Models.GameLevelModel
 					    && list[j + 1] == LevelFieldType.Riff_1x1)
 					{
 						list[j] = LevelFieldType.Riff_2x1;
-						list[j + 1] = LevelFieldType.Free;
+						list[j + 1] = LevelFieldType.Water;
 					}
 				}
 

@@ -22,7 +22,7 @@ namespace Assets.Rafting3d.Scripts.Views.LevelCreators
         [SerializeField]
         private int forwardSectorsToCreate;
 
-        private bool initedch;
+        private bool coastsCreated;
 
         [Inject]
         public GameStateModelBase GameStateModelBase { get; set; }
@@ -47,11 +47,11 @@ namespace Assets.Rafting3d.Scripts.Views.LevelCreators
         
         private void OnBoatPosChanged()
         {
-            if (initedch)
+            if (coastsCreated)
             {
                 return;
             }
-            initedch = true;
+            coastsCreated = true;
             var boatPosition = GameStateModelBase.CurrentBoatSector.Value;
             var firstCoastPosistion = Mathf.Floor((boatPosition - startCreatingPositionY)/coastYSize);
             var dictBoatPosition = firstCoastPosistion*coastYSize + coastYSize/2;
@@ -116,8 +116,8 @@ namespace Assets.Rafting3d.Scripts.Views.LevelCreators
             var coastObj = new GameObject("CoastCluster");
             coastObj.transform.SetParent(anchor.transform);
             coastObj.transform.localPosition = new Vector3(0, 0, 0);
-            GameObject coastLeft = (GameObject)Instantiate(coastLeftPrefab[type]);
-            GameObject coastRight = (GameObject)Instantiate(coastRightPrefab[type]);
+            GameObject coastLeft = Instantiate(coastLeftPrefab[type]);
+            GameObject coastRight = Instantiate(coastRightPrefab[type]);
             coastLeft.transform.SetParent(coastObj.transform);
             coastRight.transform.SetParent(coastObj.transform);
             coastLeft.transform.localPosition = Vector3.zero;

@@ -379,9 +379,7 @@ public class GameOverUIView : UINode
     {
         gameOverBaloonControl.ResetAllBaloons();
 
-        GameStateModelBase GameStateModelRS = GameStateModel;
-
-        int crystals = GameStateModelRS.CrystalsCount.Value;
+        int crystals = GameStateModel.CrystalsCount.Value;
 
         #region heroes circle
 
@@ -413,10 +411,10 @@ public class GameOverUIView : UINode
 
         #endregion
         
-        bool rewardedVideoCanBeShown = GameStateModelRS.TimesVideoRewardSkipped.Value >= DesignDataModel.Data.otherDesignData.TimesVideoRewardSkippedLimit && HZIncentivizedAd.isAvailable("default");
+        bool rewardedVideoCanBeShown = GameStateModel.TimesVideoRewardSkipped.Value >= DesignDataModel.Data.otherDesignData.TimesVideoRewardSkippedLimit && HZIncentivizedAd.isAvailable("default");
 
         if(rewardedVideoCanBeShown) {
-            GameStateModelRS.TimesVideoRewardSkipped.Value = 0;
+            GameStateModel.TimesVideoRewardSkipped.Value = 0;
             StartCoroutine(PlayNewCircleSound(1.5f));
         }
 
@@ -473,13 +471,13 @@ public class GameOverUIView : UINode
 
         var lockedArray = GarageCollect.garagePositions.Where(garagePos => garagePos.BuyType == GarageItemBuyType.Crystals && garagePos.ItemType.Value == GarageItemType.Locked).ToArray();
 
-        GaragePosition bouhgt = lockedArray[UnityEngine.Random.Range(0, lockedArray.Length)];
-        GarageModel.Buy(bouhgt.id, false);
-        GaragePosition hero = GarageModel.GarageCollect.garagePositions.FirstOrDefault(x => x.id == bouhgt.id);
+        GaragePosition bought = lockedArray[UnityEngine.Random.Range(0, lockedArray.Length)];
+        GarageModel.Buy(bought.id, false);
+        GaragePosition hero = GarageModel.GarageCollect.garagePositions.FirstOrDefault(x => x.id == bought.id);
         if (hero != null) GameAnalytics.NewDesignEvent("gameover:herounlocked:" + hero.Name, GarageModel.GetBoughtCount());
-        GameStateModel.LastHeroOpenedByButton.Value = bouhgt.id;
+        GameStateModel.LastHeroOpenedByButton.Value = bought.id;
 
-        HeroSelectionModel.CurrentSelectedHeroID.Value = bouhgt.id;
+        HeroSelectionModel.CurrentSelectedHeroID.Value = bought.id;
 
         GameStateModel.HaveNewHeroToShowOnBridge.Value = true;
 
@@ -494,8 +492,8 @@ public class GameOverUIView : UINode
 
     private void ChangeOpenIcon()
     {
-        var bouhgt = GarageModel.GarageCollect.garagePositions.FirstOrDefault(x => x.id == GameStateModel.LastHeroOpenedByButton.Value);
-        var sprite = bouhgt.Image;
+        var bought = GarageModel.GarageCollect.garagePositions.FirstOrDefault(x => x.id == GameStateModel.LastHeroOpenedByButton.Value);
+        var sprite = bought.Image;
         lastheroOpened.sprite = sprite;
     }
 }

@@ -37,7 +37,7 @@ namespace Assets.Rafting3d.Scripts.Views
 
         #endregion
 
-        #region Intera9
+        #region Interaction
 
         public override void Show(bool fast = false)
         {
